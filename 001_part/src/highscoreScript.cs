@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods and does nothing on its own.
+/// </summary>
+public class highscoreScript : MonoBehaviour {
+}
