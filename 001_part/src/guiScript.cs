@@ -257,7 +257,7 @@ public class guiScript : MonoBehaviour {
     	// Runs twice a second, so the meter drain and unlocks advance in half-second steps.
     	if(playerSc.gameState == "playGame" && life.GetComponent<Image>().enabled == false) showUI(true);
     	
-    	if(playerSc.gameState == "cutScene" && life.GetComponent<Image>().enabled == true) {
+    	if(playerSc.gameState == "cutscene" && life.GetComponent<Image>().enabled == true) {
 			CancelInvoke("flashBar");
 			showUI(false);
     	} else if(playerSc.gameState == "gameOver") {
@@ -450,6 +450,7 @@ public class guiScript : MonoBehaviour {
 			PlayerPrefs.SetInt("lastTrackPos",playerSc.trackPos);
 			
 			float currentD = playerSc.dist * 0.01f;
+			PlayerPrefs.SetFloat("last",currentD);
 			float best = PlayerPrefs.GetFloat("best");
 			
 			if(currentD > best) {

@@ -37,7 +37,7 @@ public class introScript : MonoBehaviour
 	{
 		scene.SetActive(false);
 		GameObject gameObject = GameObject.FindWithTag("setup");
-		setupSc = ((setupScript)((Component)gameObject).GetComponent(typeof(setupScript)));
+		setupSc = ((setupScript)gameObject.GetComponent(typeof(setupScript)));
 		GameObject gameObject2 = GameObject.Find("player");
 		playerScript = gameObject2.GetComponent<playerScript>();
 		soc = GameObject.Find("SOC");
@@ -124,11 +124,11 @@ public class introScript : MonoBehaviour
 		GetComponent<AudioSource>().Play();
 		GetComponent<AudioSource>().volume = 1f;
 		yield return new WaitForSeconds(1.5f);
-		// The message depends on both system language and stored location, and the achievement id
-		// depends only on language.
-		if (lang == "Spanish")
+		// The stored location decides the title and the achievement id, and the system language the
+		// wording.
+		if (location == 1)
 		{
-			if (location == 1)
+			if (lang == "Spanish")
 			{
 				guiScript.showMessage("¡Eres el nuevo PRESIDENTE!");
 			}
@@ -143,11 +143,11 @@ public class introScript : MonoBehaviour
 			{
 				gameObject3 = GameObject.Find("GooglePlay Polit");
 			}
-			((Component)gameObject3).SendMessage("unlockAch", (object)"YOUR_ACHIEVEMENT_ID_PRESIDENT");
+			gameObject3.SendMessage("unlockAch", (object)"YOUR_ACHIEVEMENT_ID_PRESIDENT");
 		}
 		else
 		{
-			if (location == 0)
+			if (lang != "Spanish")
 			{
 				guiScript.showMessage("You are the new World Leader!");
 			}
@@ -160,7 +160,7 @@ public class introScript : MonoBehaviour
 			{
 				gameObject4 = GameObject.Find("GooglePlay Polit");
 			}
-			((Component)gameObject4).SendMessage("unlockAch", (object)"YOUR_ACHIEVEMENT_ID_WORLD_LEADER");
+			gameObject4.SendMessage("unlockAch", (object)"YOUR_ACHIEVEMENT_ID_WORLD_LEADER");
 		}
 		submitScore(guiScript.timeFloat);
 		yield return new WaitForSeconds(4f);
@@ -282,6 +282,6 @@ public class introScript : MonoBehaviour
 		{
 			gameObject = GameObject.Find("GooglePlay Polit");
 		}
-		((Component)gameObject).SendMessage("postScore", (object)sc);
+		gameObject.SendMessage("postScore", (object)sc);
 	}
 }

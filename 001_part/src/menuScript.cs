@@ -334,19 +334,19 @@ public class menuScript : MonoBehaviour {
 	public virtual void fbPost(){
 		string posttext = getPostText();
 		string url = getUrl();
-		
+		Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + System.Uri.EscapeDataString(url));
 	}
 
 	public virtual void tweet(){
 		string posttext = getPostText();
 		string url = getUrl();
-		
+		Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(posttext) + "&url=" + System.Uri.EscapeDataString(url));
 	}
 	public virtual void email(){
 		string url = getUrl();
 		string posttext = "Pamplona Smash";
 		if(starMode) posttext = "Political Smash";
-		
+		Application.OpenURL("mailto:?subject=" + System.Uri.EscapeDataString(posttext) + "&body=" + System.Uri.EscapeDataString(url));
 		
 	}
 

@@ -14,10 +14,9 @@ public class musicScript : MonoBehaviour {
 	}
 	
 	public virtual void playTrack(int opt){
-		// Setting a new clip stops the source, and this method does not call Play, so the new
-		// track stays silent until something else plays it.
 		GetComponent<AudioSource>().clip = music[opt];
 		GetComponent<AudioSource>().volume = 1;
+		GetComponent<AudioSource>().Play();
 	}
 
 	public virtual void Main() {}

@@ -24,7 +24,7 @@ public class setupScript : MonoBehaviour {
 	[HideInInspector]
 	public int trackCtr;
 	[HideInInspector]
-	public bool isStar = true;
+	public bool isStar = false;
 	[HideInInspector]
 	public int starId;
 	[HideInInspector]
