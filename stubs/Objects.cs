@@ -40,7 +40,7 @@ public class HideInInspector : Attribute {}
 
 public sealed class GameObject : Object {
 	internal readonly List<Component> components = new List<Component>();
-	internal bool activeSelf = true, persistent, prefab, awakened;
+	internal bool activeSelf = true, persistent, prefab;
 	public string tag = "Untagged";
 	public int layer;
 	public Transform transform { get; private set; }

@@ -29,7 +29,7 @@ public class Run : IDisposable {
 	public static string Text (string name) => Get<UnityEngine.UI.Text>(name).text;
 
 	/// <summary>From the menu to the run.</summary>
-	public void Play () => Do("wait 1", "press menu startGame", "wait 2");
+	public void Play () => Do("wait 1", "press menu startGame", "wait 3.5");
 
 	/// <summary>The bull's lane, from its distance to the edge proxy on its right: 1, 2 or 3.</summary>
 	public static int Lane () {
