@@ -126,14 +126,14 @@ public static class Scenes {
 	}
 
 	// A corner, 1.78 square, in the frame of the road it leads to (setupScript turns it). Its turn proxy, in
-	// that frame's rotation, stands across the incoming lanes; a runner's ray meets it and turns. The edge
-	// proxy of the incoming road runs on to it.
+	// that frame's rotation, stands across the incoming lanes; a runner's ray meets it and turns. A left
+	// corner's turn proxy is the outer edge of the road it leads to, and the incoming road's edge runs on to
+	// it; a right corner has no edge, so a runner keeps its place across it.
 	static GameObject Corner (string name, bool right) {
 		GameObject corner = Engine.Prefab(Obj(name));
 		Box("cornerGround", corner, Proxy, new Vector3(0, -0.06f, 0), new Vector3(1.7776f, 0.1f, 1.7776f));
 		if (right) {
 			Box("turn", corner, Proxy, new Vector3(-0.55f, 0.2f, -0.0444f), new Vector3(0.1f, 0.5f, 1.6888f));
-			Box("edge", corner, Proxy, new Vector3(0.4444f, 0.2f, 0.75f), new Vector3(0.8888f, 0.5f, 0.1f));
 		} else {
 			Box("turn", corner, Proxy, new Vector3(0.75f, 0.2f, 0.0444f), new Vector3(0.1f, 0.5f, 1.6888f));
 			Box("edge", corner, Proxy, new Vector3(-0.0444f, 0.2f, -0.75f), new Vector3(1.6888f, 0.5f, 0.1f));

@@ -40,7 +40,8 @@ public class RunTests {
 		run.Do("wait 20");
 		Assert.NotNull(Run.Find("barrier"));
 		Assert.Null(Run.Find("road_2"));
-		Assert.True(Run.Setup.trackCtr > Run.Player.trackPos + 3);
+		int pieces = Engine.SceneObjects.Count(g => g.transform.parent == null && (g.name.StartsWith("road_") || g.name == "left" || g.name == "right"));
+		Assert.InRange(pieces, 8, 10);
 		Run.Player.dist = 151;
 		for (int i = 0; i < 60 && Run.Find("ambulance(Clone)") == null; i++) run.Do("wait 1");
 		Assert.NotNull(Run.Find("ambulance(Clone)"));
