@@ -276,9 +276,8 @@ public class guiScript : MonoBehaviour {
 			}
 
 			CancelInvoke("updateUI");
-			// The scene change waits four seconds, five when a star was earned.
-			if(setupSc.starMode && setupSc.isStar) Invoke("goMenu",5);
-			else Invoke("goMenu",4);
+			// The scene change waits four seconds; in star mode the win scene ends the game itself.
+			if(!setupSc.starMode) Invoke("goMenu",4);
     	} else {
     	
     		int decBar = 25;
