@@ -123,7 +123,6 @@ public class MonoBehaviour : Behaviour {
 	public void CancelInvoke () => Engine.invokes.RemoveAll(i => i.owner == this);
 	public void CancelInvoke (string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 	public Coroutine StartCoroutine (IEnumerator routine) => Engine.StartCoroutine(this, routine);
-	public void StopAllCoroutines () => Engine.coroutines.ForEach(c => { if (c.owner == this) c.done = true; });
 }
 
 public enum Space { World, Self }
@@ -188,7 +187,6 @@ public class Transform : Component {
 
 	public void LookAt (Transform target) => rotation = Quaternion.LookRotation(target.position - position, Vector3.up);
 
-	public Transform Find (string childName) => children.FirstOrDefault(c => c.name == childName);
 }
 
 public class RectTransform : Transform {}

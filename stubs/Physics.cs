@@ -43,8 +43,6 @@ public struct RaycastHit {
 }
 
 public static class Physics {
-	public const int DefaultRaycastLayers = -5;
-
 	public static bool Raycast (Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => Raycast(origin, direction, out _, maxDistance, layerMask);
 
 	public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {

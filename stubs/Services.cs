@@ -40,7 +40,7 @@ public static class PlayerPrefs {
 			int eq = line.IndexOf('=');
 			if (eq < 2) continue;
 			string key = line.Substring(2, eq - 2), v = line.Substring(eq + 1);
-			values[key] = line[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : line[0] == 'f' ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+			values[key] = line[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : (object)float.Parse(v, CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -48,16 +48,13 @@ public static class PlayerPrefs {
 
 	public static int GetInt (string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 	public static float GetFloat (string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-	public static string GetString (string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-	public static bool HasKey (string key) => values.ContainsKey(key);
 	public static void SetInt (string key, int value) => Set(key, value);
 	public static void SetFloat (string key, float value) => Set(key, value);
-	public static void SetString (string key, string value) => Set(key, value);
 
 	static void Set (string key, object value) {
 		values[key] = value;
 		if (file == null) return;
-		File.WriteAllLines(file, values.Select(kv => (kv.Value is int ? "i " : kv.Value is float ? "f " : "s ") + kv.Key + "=" +
+		File.WriteAllLines(file, values.Select(kv => (kv.Value is int ? "i " : "f ") + kv.Key + "=" +
 			Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
 	}
 }
@@ -65,7 +62,6 @@ public static class PlayerPrefs {
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 public struct Touch {
-	public int fingerId { get; set; }
 	public Vector2 position { get; set; }
 	public TouchPhase phase { get; set; }
 }
@@ -95,10 +91,7 @@ public static class RenderSettings {
 	public static Color fogColor;
 }
 
-public class AudioClip : Object {
-	public float length = 1;
-	public AudioClip (string name) { this.name = name; }
-}
+public class AudioClip : Object { public AudioClip (string name) { this.name = name; } }
 public class Texture : Object {}
 public class Texture2D : Texture { public Texture2D (string name) { this.name = name; } }
 public class Sprite : Object { public Sprite (string name) { this.name = name; } }
@@ -138,7 +131,6 @@ public class Animation : Behaviour {
 			return s;
 		}
 	}
-	public string current => playing;
 	public bool Play () => Play(clip.name);
 	public bool Play (string stateName) { this[stateName].startTime = Time.time; playing = stateName; return true; }
 	public void CrossFade (string stateName) => Play(stateName);

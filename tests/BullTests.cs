@@ -41,8 +41,7 @@ public class BullTests {
 	public void RunnersAndBarriersAheadGetTheirMessages () {
 		using var run = new Run();
 		run.Play();
-		Transform bull = Run.Find("bull").transform;
-		GameObject barrier = (GameObject)Object.Instantiate(Run.Setup.barrier, bull.position + bull.forward * 0.3f, bull.rotation);
+		GameObject barrier = Run.Ahead(Run.Setup.barrier, 0.3f);
 		run.Do("wait 0.2");
 		Assert.False(barrier.GetComponentsInChildren(typeof(BoxCollider)).Cast<BoxCollider>().Single().enabled);
 		Assert.Equal(1, Run.Player.barrierCount);

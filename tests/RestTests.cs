@@ -30,18 +30,12 @@ public class RestTests {
 		Assert.Equal(50, Run.Gui.perc);
 	}
 
-	static GameObject Ambulance (float ahead) {
-		Transform bull = Run.Find("player").transform;
-		return (GameObject)Object.Instantiate(Run.Setup.ambulance, bull.position + bull.forward * ahead, bull.rotation);
-	}
-
 	[Fact]
 	public void AnAmbulanceKnocksBarriersAndStopsBeforeABullWithoutItsHat () {
 		using var run = new Run();
 		run.Play();
-		Transform bull = Run.Find("player").transform;
-		GameObject barrier = (GameObject)Object.Instantiate(Run.Setup.barrier, bull.position + bull.forward * 3.5f, bull.rotation);
-		GameObject ambulance = Ambulance(5);
+		GameObject barrier = Run.Ahead(Run.Setup.barrier, 3.5f);
+		GameObject ambulance = Run.Ahead(Run.Setup.ambulance, 5);
 		run.Do("wait 0.5");
 		Assert.False(barrier.GetComponentsInChildren(typeof(BoxCollider)).Cast<BoxCollider>().Single().enabled);
 		Assert.Equal(0, Run.Player.barrierCount);
@@ -58,7 +52,7 @@ public class RestTests {
 		run.Play();
 		Run.Player.doHat();
 		int perc = Run.Gui.perc;
-		GameObject ambu = Ambulance(4).transform.GetChild(0).gameObject;
+		GameObject ambu = Run.Ahead(Run.Setup.ambulance, 4).transform.GetChild(0).gameObject;
 		run.Do("wait 0.5");
 		Assert.Equal(1, Run.Player.ambuCount);
 		Assert.False(Run.Player.showHat);

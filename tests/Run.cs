@@ -38,6 +38,12 @@ public class Run : IDisposable {
 		return (int)Math.Round((hit.distance - 0.3f) / 0.4f) + 1;
 	}
 
+	/// <summary>A copy of a prefab on the track, the given distance ahead of the bull.</summary>
+	public static GameObject Ahead (GameObject prefab, float distance) {
+		Transform p = Find("player").transform;
+		return (GameObject)UnityEngine.Object.Instantiate(prefab, p.position + p.forward * distance, p.rotation);
+	}
+
 	/// <summary>Where a point lies from the bull: x to its right, z ahead.</summary>
 	public static Vector3 FromBull (Vector3 point) {
 		Transform p = Find("player").transform;

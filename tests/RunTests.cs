@@ -10,7 +10,7 @@ public class RunTests {
 		using var run = new Run();
 		Assert.Equal(0, PlayerPrefs.GetInt("starMode"));
 		Assert.Equal(1, PlayerPrefs.GetInt("adCtr"));
-		Assert.True(PlayerPrefs.HasKey("currentBull"));
+		Assert.Equal(0, PlayerPrefs.GetInt("rateCtr", -1));
 		run.Do("wait 0.4");
 		Assert.DoesNotContain("scene menu", run.Log);
 		run.Do("wait 0.2");
