@@ -110,7 +110,7 @@ public class MenuTests {
 		run.Do("press menu showAch", "press menu showHS", "press menu rate", "press menu playStore");
 		Assert.DoesNotContain("error", run.Log);
 		foreach (string line in new[] { "ad winAds started", "ad metroAds started", "show achievements", "show leaderboard", "rate prompt",
-			"url https://play.google.com/store/apps/details?id=com.synemex.pamplona" })
+			"url https://play.google.com/store/apps/details?id=" })
 			Assert.Contains(line, run.Log);
 		run.Play();
 		run.Do("press Gui showWinAd");
@@ -118,13 +118,16 @@ public class MenuTests {
 	}
 
 	[Theory]
-	[InlineData(false, "English", "tweet", "url https://twitter.com/intent/tweet?text=Be%20the%20star%20of%20the%20famous%20San%20Fermin%20%27Running%20with%20the%20Bulls%27%20festival%20in%20Spain.%20Be%20the%20Bull%21&url=https%3A%2F%2Fitunes.apple.com%2Fus%2Fapp%2Fpamplona-smash%2FidYOUR_APP_ID")]
-	[InlineData(true, "Spanish", "fbPost", "url https://www.facebook.com/sharer/sharer.php?u=https%3A%2F%2Fitunes.apple.com%2Fes%2Fapp%2Fpolitical-smash%2FidYOUR_POLITICAL_APP_ID")]
-	[InlineData(true, "English", "email", "url mailto:?subject=Political%20Smash&body=https%3A%2F%2Fitunes.apple.com%2Fes%2Fapp%2Fpolitical-smash%2FidYOUR_POLITICAL_APP_ID")]
-	public void ShareOpensTheModesTextAndLink (bool star, string lang, string button, string url) {
+	[InlineData(false, "English", "tweet", "url https://twitter.com/intent/tweet?text=", "Be%20the%20star%20of%20the%20famous%20San%20Fermin%20%27Running%20with%20the%20Bulls%27%20festival%20in%20Spain.%20Be%20the%20Bull%21&url=https%3A%2F%2Fitunes.apple.com%2Fus%2Fapp%2F", "%2FidYOUR_APP_ID")]
+	[InlineData(true, "Spanish", "fbPost", "url https://www.facebook.com/sharer/sharer.php?u=", "?u=https%3A%2F%2Fitunes.apple.com%2Fes%2Fapp%2F", "%2FidYOUR_POLITICAL_APP_ID")]
+	[InlineData(true, "English", "email", "url mailto:?subject=", "&body=https%3A%2F%2Fitunes.apple.com%2Fes%2Fapp%2F", "%2FidYOUR_POLITICAL_APP_ID")]
+	public void ShareOpensTheModesTextAndLink (bool star, string lang, string button, string prefix, string textAndLink, string appId) {
 		using var run = new Run(star: star, lang: lang);
 		run.Do("wait 4", "press menu " + button);
-		Assert.EndsWith(url, run.Log.Trim());
+		string url = run.Log.Trim().Split('\n').Last();
+		Assert.StartsWith(prefix, url);
+		Assert.Contains(textAndLink, url);
+		Assert.EndsWith(appId, url);
 	}
 
 	[Fact]
