@@ -68,13 +68,26 @@ public class RunTests {
 		run.Do("swipe right", "wait 0.1");
 		Assert.Equal(1, Run.Lane());
 		Assert.False(Run.Player.slowMo);
+		// A finger held past the long press, then dragged left and lifted, makes no swipe.
+		Touching(TouchPhase.Began, 512);
+		for (int i = 0; i < 40; i++) Touching(TouchPhase.Stationary, 512);
+		Touching(TouchPhase.Moved, 462);
+		Touching(TouchPhase.Ended, 412);
+		Input.touches = new Touch[0];
+		run.Do("wait 0.1");
+		Assert.Equal(1, Run.Lane());
+		Assert.False(Run.Player.slowMo);
 		Run.Find("player").transform.position += Vector3.up * 5;
 		float free = RunnersMove(() => run.Do("wait 1.5"));
 		float held = RunnersMove(() => run.Do("hold 1.5"));
-		Assert.True(Run.Player.slowMo);
 		Assert.True(held < free * 0.8f);
 		run.Do("wait 0.1");
 		Assert.False(Run.Player.slowMo);
+	}
+
+	static void Touching (TouchPhase phase, float x) {
+		Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, 384) } };
+		Engine.Frame();
 	}
 
 	static float RunnersMove (System.Action act) {

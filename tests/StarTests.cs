@@ -117,5 +117,8 @@ public class StarTests {
 		Run.Player.StartCoroutine(Run.Player.showCut(0));
 		Assert.Equal(-1, Run.Player.cutSceneId);
 		Assert.Equal("gameOver", Run.Player.gameState);
+		Run.Setup.addStar(0, Run.Find("player").transform);
+		run.Do("wait 0.1");
+		Assert.DoesNotContain("error NullReferenceException", run.Log);
 	}
 }

@@ -35,8 +35,7 @@ public class cameraScript : MonoBehaviour {
 		
 		if(isShaking) {
 			Step += 0.9f;
-			// Offset holds the camera's absolute height plus 0.02, so the wave is raised by that
-			// height times fade, not only by the sine.
+			// Offset raises the wave by 0.02 times fade, so it stays around the camera's height.
 			float cameraY = camOrig.y + (Mathf.Sin(Step) + Offset) * fade;
 			Vector3 pos = transform.position;
 			pos.y = cameraY;
@@ -52,7 +51,7 @@ public class cameraScript : MonoBehaviour {
 		camOrig = transform.position;
    		// Repeated doShake calls reschedule endShake without cancelling, so the earliest one ends
    		// the shake.
-   		Offset = transform.position.y + 0.02f;
+   		Offset = 0.02f;
    		Invoke("endShake",1.5f);
    	}
    	

@@ -179,6 +179,8 @@ public class guiScript : MonoBehaviour {
 		// The short wait lets the fader show its dim before time scale goes to zero, which would
 		// freeze WaitForSeconds.
 		yield return new WaitForSeconds(0.1f);
+		// A second press during the wait has already resumed the game.
+		if(!paused) yield break;
 		Time.timeScale = 0;
 		AudioListener.volume = 0;
 		message.GetComponent<Text>().enabled = true;

@@ -73,7 +73,7 @@ public class introScript : MonoBehaviour
 		array = new GameObject[4];
 		Vector3 pos = shadow.transform.position;
 		pos.z += 0.5f;
-		float offs = pos.z;
+		float offs = 0.5f;
 		int ctr = 4;
 		if (location == 1)
 		{
@@ -86,8 +86,8 @@ public class introScript : MonoBehaviour
 			array[i] = ((GameObject)UnityEngine.Object.Instantiate(stars[ctr], pos, Quaternion.identity));
 			array[i].transform.Rotate(0f, 90f, 0f);
 			Vector3 starPos = array[i].transform.position;
-			// Each figure is pushed back along z by a growing offset: 0.5, 0.67, then 0.84 and
-			// 1.01, because the gap after the second figure is doubled.
+			// Each figure is pushed back along z by a growing offset: 0.5, 0.67, then 1.01 and
+			// 1.18, because the gap after the second figure is doubled.
 			starPos.z = starPos.z - offs;
 			array[i].transform.position = starPos;
 			offs += 0.17f;

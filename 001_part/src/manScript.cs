@@ -63,9 +63,10 @@ public class manScript : UnityEngine.MonoBehaviour
         if (id == -1)
         {
             // With no featured runner left to show, or once the game is over, Start stops here, so
-            // man, shad and the lane setup are never made for this object.
+            // man, shad and the lane setup are never made for this object, and Update is turned off.
             if (star > playerSc.maxStars || playerSc.gameState == "gameOver")
             {
+                this.enabled = false;
                 return;
             }
 
@@ -227,7 +228,7 @@ public class manScript : UnityEngine.MonoBehaviour
                 }
                 else if (!UnityEngine.Physics.Raycast(this.transform.position, this.transform.right, 0.4f, this.runnerMask.value))
                 {
-                    lane = 2;
+                    lane = 1;
                 }
             }
             else if (!UnityEngine.Physics.Raycast(this.transform.position, this.transform.right, 0.4f, this.runnerMask.value))
@@ -621,13 +622,13 @@ public class manScript : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike removeStar, this leaves starId and the shadow as they are and asks setup for a new
-    /// featured runner.
+    /// Unlike removeStar, this leaves starId as it is and asks setup for a new featured runner.
     /// </summary>
     public virtual void killStar()
     {
         print("star killed");
         starCam.transform.parent = null;
+        UnityEngine.Object.Destroy(shad);
         UnityEngine.Object.Destroy(man);
         UnityEngine.Object.Destroy(this.gameObject);
         setupSc.newStar();

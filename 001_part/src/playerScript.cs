@@ -84,8 +84,6 @@ public class playerScript : MonoBehaviour {
 	}
 
 	public void Update () {
-		// slowMo lasts only while a finger is down.
-		if(Input.touchCount == 0) slowMo = false;
 		// hitCount is raised by the runners the bull hits.
 		unlockAchs(achHits, hitCount, hitNeeds, hitAchs);
 		achHits = hitCount;

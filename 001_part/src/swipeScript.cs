@@ -71,6 +71,8 @@ public class swipeScript : MonoBehaviour {
 		                    
 		                    
 		                }
+		                // A lifted finger ends the long press.
+		                touchTime = Time.time;
 	                break;
 	 
 	            	case TouchPhase.Canceled:
@@ -83,11 +85,11 @@ public class swipeScript : MonoBehaviour {
 	    	}
 	 
 	 		// Runs each frame while a finger is down; over 0.5 seconds since the last touch event
-	 		// counts as a long press. Restarting fingerStartTime keeps a release after holding
+	 		// counts as a long press. Clearing isSwipe keeps a release after holding
 	 		// from being read as a swipe.
 	 		if(Time.time - touchTime > lpressTime){
 				playerSc.longPressed(true);
-				isSwipe = true;
+				isSwipe = false;
 			    fingerStartTime = Time.time;
 			}
 			else{
