@@ -53,7 +53,7 @@ public static class Game {
 		for (int i = 0; i < Math.Round(seconds * 60); i++) Engine.Frame();
 	}
 
-	static void Touching (TouchPhase phase, Vector2 at) {
+	public static void Touching (TouchPhase phase, Vector2 at) {
 		Input.touches = new[] { new Touch { phase = phase, position = at } };
 		Engine.Frame();
 	}

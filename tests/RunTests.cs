@@ -1,5 +1,6 @@
 // The bull-mode run, from start-up to game over, through the host's own scenes.
 using System.Linq;
+using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -69,10 +70,10 @@ public class RunTests {
 		Assert.Equal(1, Run.Lane());
 		Assert.False(Run.Player.slowMo);
 		// A finger held past the long press, then dragged left and lifted, makes no swipe.
-		Touching(TouchPhase.Began, 512);
-		for (int i = 0; i < 40; i++) Touching(TouchPhase.Stationary, 512);
-		Touching(TouchPhase.Moved, 462);
-		Touching(TouchPhase.Ended, 412);
+		Game.Touching(TouchPhase.Began, new Vector2(512, 384));
+		for (int i = 0; i < 40; i++) Game.Touching(TouchPhase.Stationary, new Vector2(512, 384));
+		Game.Touching(TouchPhase.Moved, new Vector2(462, 384));
+		Game.Touching(TouchPhase.Ended, new Vector2(412, 384));
 		Input.touches = new Touch[0];
 		run.Do("wait 0.1");
 		Assert.Equal(1, Run.Lane());
@@ -83,11 +84,6 @@ public class RunTests {
 		Assert.True(held < free * 0.8f);
 		run.Do("wait 0.1");
 		Assert.False(Run.Player.slowMo);
-	}
-
-	static void Touching (TouchPhase phase, float x) {
-		Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, 384) } };
-		Engine.Frame();
 	}
 
 	static float RunnersMove (System.Action act) {
