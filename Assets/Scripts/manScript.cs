@@ -59,7 +59,6 @@ public class manScript : UnityEngine.MonoBehaviour
         // 0.9.
         speed = UnityEngine.Random.Range(2.5f, 3.5f);
         this.GetComponent<UnityEngine.AudioSource>().pitch = speed * 0.3f;
-        manHookScript a = null;
         if (id == -1)
         {
             // With no featured runner left to show, or once the game is over, Start stops here, so
@@ -77,14 +76,11 @@ public class manScript : UnityEngine.MonoBehaviour
             this.sexId = 0;
             starCam.transform.position = new UnityEngine.Vector3(0, 0, 0);
             starCam.transform.rotation = UnityEngine.Quaternion.identity;
-            int b = 180;
-            UnityEngine.Quaternion i = starCam.transform.rotation;
-            float s;
+            UnityEngine.Quaternion camRot = starCam.transform.rotation;
             // Only the raw y component of the quaternion is set to 180 here, not an angle of 180
             // degrees; Unity renormalizes the quaternion when it is assigned.
-            i.y = s = b;
-            UnityEngine.Quaternion x;
-            starCam.transform.rotation = x = i;
+            camRot.y = 180;
+            starCam.transform.rotation = camRot;
             // Parenting with worldPositionStays false keeps the reset local pose, so the Translate
             // below puts the camera at a fixed offset behind and above the model.
             starCam.transform.SetParent(man.transform, false);
@@ -136,9 +132,8 @@ public class manScript : UnityEngine.MonoBehaviour
             this.pup.transform.parent = man.transform;
         }
 
-        a = null;
-        a = (manHookScript)man.GetComponent(typeof(manHookScript));
-        a.manP = this.gameObject;
+        manHookScript hook = (manHookScript)man.GetComponent(typeof(manHookScript));
+        hook.manP = this.gameObject;
         // Lanes are 1 to 3; Random.Range with int arguments excludes its upper bound.
         lane = UnityEngine.Random.Range(1, 4);
         this.getLane(lane);
@@ -176,14 +171,13 @@ public class manScript : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void looking()
     {
-        int a = UnityEngine.Random.Range(1, 4);
-        int b = a;
-        if (b == 1)
+        int look = UnityEngine.Random.Range(1, 4);
+        if (look == 1)
         {
             man.GetComponent<UnityEngine.Animation>().CrossFade(this.sex + "_" + "lookLeft");
             this.Invoke("looking", UnityEngine.Random.Range(1, 3));
         }
-        else if (b == 2)
+        else if (look == 2)
         {
             man.GetComponent<UnityEngine.Animation>().CrossFade(this.sex + "_" + "lookRight");
             this.Invoke("looking", UnityEngine.Random.Range(1, 3));
@@ -219,8 +213,8 @@ public class manScript : UnityEngine.MonoBehaviour
         }
         else
         {
-            int a = UnityEngine.Random.Range(1, 3);
-            if (a == 2)
+            int side = UnityEngine.Random.Range(1, 3);
+            if (side == 2)
             {
                 if (!UnityEngine.Physics.Raycast(this.transform.position, -this.transform.right, 0.4f, this.runnerMask.value))
                 {
@@ -248,8 +242,8 @@ public class manScript : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        var a = new UnityEngine.RaycastHit();
-        int s = 0;
+        var hit = new UnityEngine.RaycastHit();
+        int starPiece = 0;
         if (id == -1)
         {
             if (isHit)
@@ -258,35 +252,32 @@ public class manScript : UnityEngine.MonoBehaviour
             }
 
             // The pointer bobs at height 0.6 ± 0.1.
-            var bl = 0.6f + UnityEngine.Mathf.Sin(UnityEngine.Time.time * 10) * 0.1f;
-            var bm = starPtr.transform.position;
-            float bp;
-            bm.y = bp = bl;
-            UnityEngine.Vector3 bq;
-            starPtr.transform.position = bq = bm;
+            var ptrPos = starPtr.transform.position;
+            ptrPos.y = 0.6f + UnityEngine.Mathf.Sin(UnityEngine.Time.time * 10) * 0.1f;
+            starPtr.transform.position = ptrPos;
             // The distance to the game camera is clamped to [2.5, 15], and the target field of
             // view is 1.5 times that, from 3.75 to 22.5. The view eases toward it by 0.1 per
             // frame.
-            float b = UnityEngine.Vector3.Distance(playerSc.gameCamera.transform.position, this.transform.position);
-            if (!(b <= 15))
+            float camDist = UnityEngine.Vector3.Distance(playerSc.gameCamera.transform.position, this.transform.position);
+            if (!(camDist <= 15))
             {
-                b = 15;
+                camDist = 15;
             }
 
-            if (!(b >= 2.5f))
+            if (!(camDist >= 2.5f))
             {
-                b = 2.5f;
+                camDist = 2.5f;
             }
 
-            float i = b * 1.5f;
+            float targetFov = camDist * 1.5f;
             if (!behind)
             {
-                if (!(starCam.GetComponent<UnityEngine.Camera>().fieldOfView >= i))
+                if (!(starCam.GetComponent<UnityEngine.Camera>().fieldOfView >= targetFov))
                 {
                     starCam.GetComponent<UnityEngine.Camera>().fieldOfView += 0.1f;
                 }
 
-                if (!(starCam.GetComponent<UnityEngine.Camera>().fieldOfView <= i))
+                if (!(starCam.GetComponent<UnityEngine.Camera>().fieldOfView <= targetFov))
                 {
                     starCam.GetComponent<UnityEngine.Camera>().fieldOfView -= 0.1f;
                 }
@@ -296,7 +287,6 @@ public class manScript : UnityEngine.MonoBehaviour
                 starCam.GetComponent<UnityEngine.Camera>().fieldOfView += 0.1f;
             }
 
-            s = 0;
             // The field of view never drops below 6, even when the clamped target is lower.
             if (!(starCam.GetComponent<UnityEngine.Camera>().fieldOfView >= 6))
             {
@@ -305,16 +295,16 @@ public class manScript : UnityEngine.MonoBehaviour
 
             if (!behind)
             {
-                if (UnityEngine.Physics.Raycast(this.transform.position + new UnityEngine.Vector3(0, 0.25f, 0), -this.transform.up, out a, 0.5f, this.proxyMask.value))
+                if (UnityEngine.Physics.Raycast(this.transform.position + new UnityEngine.Vector3(0, 0.25f, 0), -this.transform.up, out hit, 0.5f, this.proxyMask.value))
                 {
                     // Track pieces with names shorter than four characters are taken to be
                     // numbers. Once the player's track counter passes the piece under the featured
                     // runner, that runner counts as left behind.
-                    string x = a.collider.name;
-                    if (x.Length < 4)
+                    string pieceName = hit.collider.name;
+                    if (pieceName.Length < 4)
                     {
-                        s = UnityScript.Lang.UnityBuiltins.parseInt(x);
-                        if (playerSc.trackCounter > s)
+                        starPiece = UnityScript.Lang.UnityBuiltins.parseInt(pieceName);
+                        if (playerSc.trackCounter > starPiece)
                         {
                             behind = true;
                         }
@@ -332,12 +322,12 @@ public class manScript : UnityEngine.MonoBehaviour
             }
         }
 
-        var y = speed;
-        // s is still 0 for ordinary runners and for frames with no numeric piece, so only a
+        var moveSpeed = speed;
+        // starPiece is still 0 for ordinary runners and for frames with no numeric piece, so only a
         // featured runner more than one piece ahead of the player slows down.
-        if (s > playerSc.trackCounter + 1)
+        if (starPiece > playerSc.trackCounter + 1)
         {
-            y *= 0.5f;
+            moveSpeed *= 0.5f;
             print("slow down");
         }
 
@@ -359,14 +349,14 @@ public class manScript : UnityEngine.MonoBehaviour
         }
 
         // A track proxy ahead turns the runner to that proxy's rotation, so runners follow curves.
-        if (UnityEngine.Physics.Raycast(this.transform.position, this.transform.forward, out a, 0.5f, this.proxyMask.value))
+        if (UnityEngine.Physics.Raycast(this.transform.position, this.transform.forward, out hit, 0.5f, this.proxyMask.value))
         {
-            this.transform.rotation = a.transform.rotation;
+            this.transform.rotation = hit.transform.rotation;
         }
 
         // No ground under the runner means it has run off the built track. Ordinary runners are
         // removed, and the featured runner stops.
-        if (!UnityEngine.Physics.Raycast(this.transform.position + new UnityEngine.Vector3(0, 0.25f, 0), -this.transform.up, out a, 0.5f, this.proxyMask.value))
+        if (!UnityEngine.Physics.Raycast(this.transform.position + new UnityEngine.Vector3(0, 0.25f, 0), -this.transform.up, out hit, 0.5f, this.proxyMask.value))
         {
             if (id != -1)
             {
@@ -380,14 +370,10 @@ public class manScript : UnityEngine.MonoBehaviour
         }
         else
         {
-            var z = a.point;
             shad.transform.position = man.transform.position;
-            float bn = z.y;
-            UnityEngine.Vector3 bo = shad.transform.position;
-            float br;
-            bo.y = br = bn;
-            UnityEngine.Vector3 bs;
-            shad.transform.position = bs = bo;
+            UnityEngine.Vector3 shadPos = shad.transform.position;
+            shadPos.y = hit.point.y;
+            shad.transform.position = shadPos;
             // The shadow sits 0.02 above the ground hit point to avoid z-fighting.
             shad.transform.Translate(0, 0.02f, 0);
         }
@@ -397,7 +383,7 @@ public class manScript : UnityEngine.MonoBehaviour
             // Ordinary runners drop to quarter speed when another runner is within 1 ahead.
             if (UnityEngine.Physics.Raycast(man.transform.position, this.transform.forward, 1, this.runnerMask.value))
             {
-                y *= 0.25f;
+                moveSpeed *= 0.25f;
             }
         }
 
@@ -425,12 +411,12 @@ public class manScript : UnityEngine.MonoBehaviour
         this.getLane(lane);
         if (jumping && id > -1)
         {
-            y *= 0.75f;
+            moveSpeed *= 0.75f;
         }
 
         if (playerSc.slowMo)
         {
-            y *= playerSc.slowMoSpeed / 2;
+            moveSpeed *= playerSc.slowMoSpeed / 2;
             man.GetComponent<UnityEngine.Animation>()[man.GetComponent<UnityEngine.Animation>().clip.name].speed = playerSc.slowMoSpeed / 2;
         }
         else if (man.GetComponent<UnityEngine.Animation>()[man.GetComponent<UnityEngine.Animation>().clip.name].speed == playerSc.slowMoSpeed / 2)
@@ -440,7 +426,7 @@ public class manScript : UnityEngine.MonoBehaviour
 
         if (!isHit)
         {
-            this.transform.Translate(UnityEngine.Vector3.forward * (UnityEngine.Time.deltaTime * y));
+            this.transform.Translate(UnityEngine.Vector3.forward * (UnityEngine.Time.deltaTime * moveSpeed));
         }
 
         man.transform.rotation = UnityEngine.Quaternion.Slerp(man.transform.rotation, this.transform.rotation, UnityEngine.Time.deltaTime * 5);
@@ -448,27 +434,26 @@ public class manScript : UnityEngine.MonoBehaviour
         if (!isHit)
         {
             // The run animation speed is 0.8 times the movement speed but never less than 1.
-            float @as = y * 0.8f;
-            if (!(@as >= 1))
+            float runAnimSpeed = moveSpeed * 0.8f;
+            if (!(runAnimSpeed >= 1))
             {
-                @as = 1;
+                runAnimSpeed = 1;
             }
 
-            man.GetComponent<UnityEngine.Animation>()[this.sex + "_" + "run"].speed = @as;
+            man.GetComponent<UnityEngine.Animation>()[this.sex + "_" + "run"].speed = runAnimSpeed;
         }
 
                 // The bone index and the offsets are fitted to each item prefab and rig. Pups
                 // entries other than 0 and 1 get no pose update.
                 if (pupId != -1)
                 {
-                    int bk = pupId;
-                    if (bk == 0)
+                    if (pupId == 0)
                     {
                         this.pupPos(11, new UnityEngine.Vector3(0.01135397f, 0.03178464f, -0.0130551f), new UnityEngine.Vector3(0, 0, -60));
                     }
                     else
                     {
-                        if (bk == 1)
+                        if (pupId == 1)
                         {
                             this.pupPos(14, new UnityEngine.Vector3(0.001f, 0.043f, 0.012f), new UnityEngine.Vector3(356.6998f, 108.2921f, 267.4771f));
                         }
@@ -483,32 +468,25 @@ public class manScript : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void pupPos(int bid, UnityEngine.Vector3 pos, UnityEngine.Vector3 rot)
     {
-        UnityEngine.Component[] a = null;
-        a = man.GetComponentsInChildren(typeof(UnityEngine.Transform));
-        int b = 0;
-        int i = 0;
-        UnityEngine.Component[] s = a;
-        for (int x = s.Length; i < x; i++)
+        UnityEngine.Component[] bones = man.GetComponentsInChildren(typeof(UnityEngine.Transform));
+        for (int i = 0; i < bones.Length; i++)
         {
-            if (b == bid)
+            if (i == bid)
             {
-                pup.transform.position = a[bid].transform.position;
-                pup.transform.rotation = a[bid].transform.rotation;
+                pup.transform.position = bones[bid].transform.position;
+                pup.transform.rotation = bones[bid].transform.rotation;
                 pup.transform.Rotate(rot);
                 pup.transform.Translate(pos);
             }
-
-            b++;
         }
     }
 
     public virtual UnityEngine.Transform getRootBone()
     {
-        UnityEngine.Component[] a = null;
-        a = man.GetComponentsInChildren(typeof(UnityEngine.Transform));
+        UnityEngine.Component[] bones = man.GetComponentsInChildren(typeof(UnityEngine.Transform));
         // GetComponentsInChildren lists the object's own transform first, so this returns man's
         // root transform.
-        return a[0].transform;
+        return bones[0].transform;
     }
 
     /// <summary>
@@ -517,20 +495,19 @@ public class manScript : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void getLane(int opt)
     {
-        var a = new UnityEngine.RaycastHit();
-        if (UnityEngine.Physics.Raycast(this.transform.position, this.transform.right, out a, 2, this.proxyMask.value))
+        var hit = new UnityEngine.RaycastHit();
+        if (UnityEngine.Physics.Raycast(this.transform.position, this.transform.right, out hit, 2, this.proxyMask.value))
         {
-            this.transform.position = a.point;
-            int b = opt;
-            if (b == 1)
+            this.transform.position = hit.point;
+            if (opt == 1)
             {
                 this.transform.Translate(-0.3f, 0, 0);
             }
-            else if (b == 2)
+            else if (opt == 2)
             {
                 this.transform.Translate(-0.7f, 0, 0);
             }
-            else if (b == 3)
+            else if (opt == 3)
             {
                 this.transform.Translate(-1.1f, 0, 0);
             }
@@ -559,13 +536,13 @@ public class manScript : UnityEngine.MonoBehaviour
         isHit = true;
         // The sounds array is split by sex: a man uses 0 to 5, and a woman uses 0 to 2 or 6 to 8.
         // It must hold at least nine clips.
-        int a = UnityEngine.Random.Range(0, 6);
-        if (this.sex == "woman" && a > 2)
+        int clip = UnityEngine.Random.Range(0, 6);
+        if (this.sex == "woman" && clip > 2)
         {
-            a += 3;
+            clip += 3;
         }
 
-        this.GetComponent<UnityEngine.AudioSource>().PlayOneShot(this.sounds[a]);
+        this.GetComponent<UnityEngine.AudioSource>().PlayOneShot(this.sounds[clip]);
         if (id == -1)
         {
             this.Invoke("starHit", 0.5f);
@@ -577,14 +554,13 @@ public class manScript : UnityEngine.MonoBehaviour
             guiSc.addPerc();
             playerSc.hitCount = playerSc.hitCount + 1;
             // Carried item 0 triggers rocket and item 1 triggers doHat on the player.
-            int b = pupId;
-            if (b == 0)
+            if (pupId == 0)
             {
                 playerSc.rocket();
             }
             else
             {
-                if (b == 1)
+                if (pupId == 1)
                 {
                     playerSc.doHat();
                 }
@@ -636,8 +612,8 @@ public class manScript : UnityEngine.MonoBehaviour
 
     public virtual void showMissed()
     {
-        UnityEngine.GameObject a = UnityEngine.GameObject.Find(this.starPrefab[star].name);
-        if (a == null)
+        UnityEngine.GameObject starCopy = UnityEngine.GameObject.Find(this.starPrefab[star].name);
+        if (starCopy == null)
         {
             playerSc.starMan = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.starPrefab[star], new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
             playerSc.starMan.name = this.starPrefab[star].name;
@@ -654,8 +630,8 @@ public class manScript : UnityEngine.MonoBehaviour
             // only while no cutscene is running.
             if (playerSc.cutSceneId == -1)
             {
-                UnityEngine.GameObject a = UnityEngine.GameObject.Find(this.starPrefab[star].name);
-                if (a == null)
+                UnityEngine.GameObject starCopy = UnityEngine.GameObject.Find(this.starPrefab[star].name);
+                if (starCopy == null)
                 {
                     playerSc.starMan = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.starPrefab[star], new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
                     playerSc.starMan.name = this.starPrefab[star].name;
