@@ -36,20 +36,20 @@ public class introScript : MonoBehaviour
 	public virtual void Start()
 	{
 		scene.SetActive(false);
-		GameObject gameObject = GameObject.FindWithTag("setup");
-		setupSc = ((setupScript)gameObject.GetComponent(typeof(setupScript)));
-		GameObject gameObject2 = GameObject.Find("player");
-		playerScript = gameObject2.GetComponent<playerScript>();
+		GameObject setupGo = GameObject.FindWithTag("setup");
+		setupSc = (setupScript)setupGo.GetComponent(typeof(setupScript));
+		GameObject playerGo = GameObject.Find("player");
+		playerScript = playerGo.GetComponent<playerScript>();
 		soc = GameObject.Find("SOC");
-		GameObject gameObject3 = GameObject.Find("Gui");
-		guiScript = gameObject3.GetComponent<guiScript>();
-		lang = ((object)Application.systemLanguage).ToString();
+		GameObject gameGui = GameObject.Find("Gui");
+		guiScript = gameGui.GetComponent<guiScript>();
+		lang = Application.systemLanguage.ToString();
 		location = PlayerPrefs.GetInt("loc", 0);
 	}
 
 	public virtual void setView()
 	{
-		((Behaviour)cutSceneCam.GetComponent<Camera>()).enabled = true;
+		cutSceneCam.GetComponent<Camera>().enabled = true;
 		scene.SetActive(true);
 		cutSceneCam.transform.position = camPod.transform.position;
 		cutSceneCam.transform.rotation = camPod.transform.rotation;
@@ -58,10 +58,10 @@ public class introScript : MonoBehaviour
 	public virtual IEnumerator showWin(GameObject b)
 	{
 		playerScript.gameState = "gameOver";
-		GameObject gameObject = GameObject.Find("ambient");
-		gameObject.GetComponent<AudioSource>().Stop();
-		GameObject gameObject2 = GameObject.Find("bull");
-		gameObject2.GetComponent<AudioSource>().volume = 0f;
+		GameObject ambient = GameObject.Find("ambient");
+		ambient.GetComponent<AudioSource>().Stop();
+		GameObject bullGo = GameObject.Find("bull");
+		bullGo.GetComponent<AudioSource>().volume = 0f;
 		setView();
 		cutSceneCam.transform.position = new Vector3(1.5f, -4.5f, -0.3362f);
 		bull = b;
@@ -69,8 +69,7 @@ public class introScript : MonoBehaviour
 		bull.transform.position = shadow.transform.position;
 		bull.transform.Rotate(0f, 90f, 0f);
 		bull.GetComponent<AudioSource>().Stop();
-		GameObject[] array = null;
-		array = new GameObject[4];
+		GameObject[] clappers = new GameObject[4];
 		Vector3 pos = shadow.transform.position;
 		pos.z += 0.5f;
 		float offs = 0.5f;
@@ -83,37 +82,37 @@ public class introScript : MonoBehaviour
 		{
 			// Spawns four applauding figures starting at stars[4], or stars[0] when location is 1,
 			// so stars needs at least eight entries for the default location.
-			array[i] = ((GameObject)UnityEngine.Object.Instantiate(stars[ctr], pos, Quaternion.identity));
-			array[i].transform.Rotate(0f, 90f, 0f);
-			Vector3 starPos = array[i].transform.position;
+			clappers[i] = (GameObject)UnityEngine.Object.Instantiate(stars[ctr], pos, Quaternion.identity);
+			clappers[i].transform.Rotate(0f, 90f, 0f);
+			Vector3 starPos = clappers[i].transform.position;
 			// Each figure is pushed back along z by a growing offset: 0.5, 0.67, then 1.01 and
 			// 1.18, because the gap after the second figure is doubled.
 			starPos.z = starPos.z - offs;
-			array[i].transform.position = starPos;
+			clappers[i].transform.position = starPos;
 			offs += 0.17f;
 			if (i == 1)
 			{
 				offs += 0.17f;
 			}
-			starPos = array[i].transform.position;
+			starPos = clappers[i].transform.position;
 			starPos.y = starPos.y - 0.05f;
-			array[i].transform.position = starPos;
-			starPos = array[i].transform.position;
+			clappers[i].transform.position = starPos;
+			starPos = clappers[i].transform.position;
 			starPos.x = starPos.x - 0.15f;
-			array[i].transform.position = starPos;
+			clappers[i].transform.position = starPos;
 			// Random.Range with int bounds excludes the maximum, so this picks 1 or 2 with equal
 			// odds.
 			if (UnityEngine.Random.Range(1, 3) == 1)
 			{
-				array[i].GetComponent<Animation>().CrossFade("man_clap");
+				clappers[i].GetComponent<Animation>().CrossFade("man_clap");
 				// Clap speed is randomised between 1.1 and 1.9 so the figures do not clap in
 				// unison.
-				array[i].GetComponent<Animation>()["man_clap"].speed = 1f + (float)UnityEngine.Random.Range(1, 10) * 0.1f;
+				clappers[i].GetComponent<Animation>()["man_clap"].speed = 1f + UnityEngine.Random.Range(1, 10) * 0.1f;
 			}
 			else
 			{
-				array[i].GetComponent<Animation>().CrossFade("man_clap2");
-				array[i].GetComponent<Animation>()["man_clap2"].speed = 1f + (float)UnityEngine.Random.Range(1, 10) * 0.1f;
+				clappers[i].GetComponent<Animation>().CrossFade("man_clap2");
+				clappers[i].GetComponent<Animation>()["man_clap2"].speed = 1f + UnityEngine.Random.Range(1, 10) * 0.1f;
 			}
 			ctr++;
 		}
@@ -136,14 +135,14 @@ public class introScript : MonoBehaviour
 			{
 				guiScript.showMessage("You are the new president of Spain!");
 			}
-			GameObject gameObject3 = GameObject.Find("GooglePlay Smash");
+			GameObject googlePlay = GameObject.Find("GooglePlay Smash");
 			// In starMode the score and achievements go to the "GooglePlay Polit" object instead
 			// of "GooglePlay Smash".
 			if (setupSc.starMode)
 			{
-				gameObject3 = GameObject.Find("GooglePlay Polit");
+				googlePlay = GameObject.Find("GooglePlay Polit");
 			}
-			gameObject3.SendMessage("unlockAch", (object)"YOUR_ACHIEVEMENT_ID_PRESIDENT");
+			googlePlay.SendMessage("unlockAch", "YOUR_ACHIEVEMENT_ID_PRESIDENT");
 		}
 		else
 		{
@@ -155,12 +154,12 @@ public class introScript : MonoBehaviour
 			{
 				guiScript.showMessage("¡Nuevo líder mundial!");
 			}
-			GameObject gameObject4 = GameObject.Find("GooglePlay Smash");
+			GameObject googlePlay = GameObject.Find("GooglePlay Smash");
 			if (setupSc.starMode)
 			{
-				gameObject4 = GameObject.Find("GooglePlay Polit");
+				googlePlay = GameObject.Find("GooglePlay Polit");
 			}
-			gameObject4.SendMessage("unlockAch", (object)"YOUR_ACHIEVEMENT_ID_WORLD_LEADER");
+			googlePlay.SendMessage("unlockAch", "YOUR_ACHIEVEMENT_ID_WORLD_LEADER");
 		}
 		submitScore(guiScript.timeFloat);
 		yield return new WaitForSeconds(4f);
@@ -195,7 +194,7 @@ public class introScript : MonoBehaviour
 			GetComponent<AudioSource>().Play();
 			yield return new WaitForSeconds(1.5f);
 			pname.text = string.Empty;
-			pname.text = ((UnityEngine.Object)starMan).name;
+			pname.text = starMan.name;
 			GetComponent<AudioSource>().clip = fxs[1];
 			GetComponent<AudioSource>().volume = 1f;
 			GetComponent<AudioSource>().Play();
@@ -227,9 +226,9 @@ public class introScript : MonoBehaviour
 		runners = new GameObject[3];
 		for (int i = 0; i < runners.Length; i++)
 		{
-			runners[i] = ((GameObject)UnityEngine.Object.Instantiate(man, shadow.transform.position, Quaternion.identity));
+			runners[i] = (GameObject)UnityEngine.Object.Instantiate(man, shadow.transform.position, Quaternion.identity);
 			// Runners start staggered 0.2 apart along z with random x jitter within 0.4.
-			runners[i].transform.Translate(UnityEngine.Random.Range(-0.4f, 0f), 0f, -1f + (float)i * 0.2f, Space.World);
+			runners[i].transform.Translate(UnityEngine.Random.Range(-0.4f, 0f), 0f, -1f + i * 0.2f, Space.World);
 		}
 	}
 
@@ -247,7 +246,7 @@ public class introScript : MonoBehaviour
 			{
 				// Later runners move faster, 0.4 plus 0.2 per index, so the group spreads out as
 				// it moves.
-				runners[i].transform.Translate(0f, 0f, (0.4f + (float)i * 0.2f) * Time.deltaTime);
+				runners[i].transform.Translate(0f, 0f, (0.4f + i * 0.2f) * Time.deltaTime);
 			}
 		}
 	}
@@ -271,17 +270,17 @@ public class introScript : MonoBehaviour
 			guiScript.characterBack(0);
 		}
 		doIntro = false;
-		UnityEngine.Object.Destroy((UnityEngine.Object)(object)starMan);
+		UnityEngine.Object.Destroy(starMan);
 		GetComponent<AudioSource>().Stop();
 	}
 
 	public virtual void submitScore(float sc)
 	{
-		GameObject gameObject = GameObject.Find("GooglePlay Smash");
+		GameObject googlePlay = GameObject.Find("GooglePlay Smash");
 		if (setupSc.starMode)
 		{
-			gameObject = GameObject.Find("GooglePlay Polit");
+			googlePlay = GameObject.Find("GooglePlay Polit");
 		}
-		gameObject.SendMessage("postScore", (object)sc);
+		googlePlay.SendMessage("postScore", sc);
 	}
 }
