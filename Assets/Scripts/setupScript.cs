@@ -135,19 +135,19 @@ public class setupScript : MonoBehaviour {
 		rd.name = road[rdTurn].name+"_"+trackCtr;
 		
 	// Barrier count per straight grows with distance: 0 up to 50, then 1, 2, 3, and 4 past 400.
-	int dist = 0;
-	if(playerSc.dist> 50f) dist = 1;
-	if(playerSc.dist> 100f) dist = 2;
-	if(playerSc.dist> 200f) dist = 3;
-	if(playerSc.dist> 400f) dist = 4;
+	int barriers = 0;
+	if(playerSc.dist> 50f) barriers = 1;
+	if(playerSc.dist> 100f) barriers = 2;
+	if(playerSc.dist> 200f) barriers = 3;
+	if(playerSc.dist> 400f) barriers = 4;
 		
 	// No barriers while the opening track is being built, so the start stays clear.
-	if(!starting && dist>0){	
+	if(!starting && barriers>0){	
 			GameObject bar = null;
 		int step;
 		float multi = 0f;
 		
-		for(int j=0;j<dist;j++){
+		for(int j=0;j<barriers;j++){
 			bar = (GameObject)Instantiate(barrier, rd.transform.position, rd.transform.rotation);
 			bar.transform.localScale = new Vector3(1.1f,1.3f,1f);
 			// Random.Range with ints excludes the top, so step is 1, 2 or 3: centre, right or left
@@ -252,8 +252,7 @@ public class setupScript : MonoBehaviour {
 	/// </summary>
 	public void addMan(float zpos, Transform trans, int i){
 		GameObject man = (GameObject)Instantiate(manP, trans.position, trans.rotation);
-		manScript mss = null;
-		mss  = (manScript)man.GetComponent("manScript");
+		manScript mss = (manScript)man.GetComponent("manScript");
 		
 		mss.id = i;
 		
@@ -264,8 +263,7 @@ public class setupScript : MonoBehaviour {
 	
 	public void addStar(float zpos, Transform trans){
 		GameObject man = (GameObject)Instantiate(manP, trans.position, trans.rotation);
-		manScript mss = null;
-		mss  = (manScript)man.GetComponent("manScript");
+		manScript mss = (manScript)man.GetComponent("manScript");
 		
 		// The star runner is marked with id -1, apart from the crowd ids starting at 0.
 		mss.id = -1;
@@ -300,7 +298,7 @@ public class setupScript : MonoBehaviour {
 		starting = false;
 		trackSet = true;
 		
-		GameObject man = null;
+		GameObject firstPiece = null;
 		int ctr = 0;
 		float mz;
 		mz = -1;
@@ -310,9 +308,9 @@ public class setupScript : MonoBehaviour {
 		do{
 			mz += 0.8f;
 			
-			man = (GameObject)layout[0];
+			firstPiece = (GameObject)layout[0];
 			
-			addMan(mz, man.transform, ctr);
+			addMan(mz, firstPiece.transform, ctr);
 			
 			ctr++;
 		
@@ -345,14 +343,14 @@ public class setupScript : MonoBehaviour {
 				for(int i=layout.length; i < maxSecs; i ++) addTrack();
 			}
 			
-			Array os = new Array();
+			Array alive = new Array();
 			for(int i=0; i < runners.length; i ++) {
 				// Destroyed runners compare equal to null in Unity, so this drops them from the
 				// list.
-				if((GameObject)runners[i] != null) os.Add(runners[i]);
+				if((GameObject)runners[i] != null) alive.Add(runners[i]);
 			}
 			
-			runners = os;
+			runners = alive;
 			
 			if(runners.length < maxRunners){
 				int dif = maxRunners - runners.length;
@@ -363,9 +361,9 @@ public class setupScript : MonoBehaviour {
 					
 					// New runners go onto the piece after the player, from z -2.0 in steps of 0.5;
 					// it must exist, which the refill above provides.
-					GameObject tra = (GameObject)layout[playerPos + 1];
+					GameObject refillPiece = (GameObject)layout[playerPos + 1];
 					
-					addMan(mz, tra.transform, i);
+					addMan(mz, refillPiece.transform, i);
 				}
 			}
 			
@@ -392,7 +390,7 @@ public class setupScript : MonoBehaviour {
 		if(layout.length >1) pos = layout.length-2;
 		else pos = layout.length-1;
 		
-		GameObject rd = (GameObject)layout[pos];
+		GameObject spawnPiece = (GameObject)layout[pos];
 		
 		int r = 0;
 		// r is 1 or 2: straight or left turn. After a corner, and for the first three pieces, it
@@ -412,7 +410,7 @@ public class setupScript : MonoBehaviour {
 		if(playerSc.dist>300f)
 		if(straight == maxLength -1) placeAmbulance((GameObject)layout[layout.length-1]);
 		
-		starTrans = rd.transform;
+		starTrans = spawnPiece.transform;
 		
 		if(straight >= maxLength){
 			straight = 0;
@@ -441,13 +439,11 @@ public class setupScript : MonoBehaviour {
 	}
 	
 	public void  deleteTrack (){
-		GameObject rd = null;
-		
-		rd = (GameObject)layout[0];
+		GameObject oldPiece = (GameObject)layout[0];
 		
 		layout.RemoveAt(0);
 		
-		Destroy(rd);
+		Destroy(oldPiece);
 		
 	}
 	
