@@ -27,25 +27,24 @@ public class faderScript : MonoBehaviour {
 	    	}
 	    
 	    	if(blend > 1) {
-	    		int na = 1;
 	    	    Image render = GetComponent<Image>();
         		Color color2 = render.color;
-        		color2.a = na;
+        		color2.a = 1;
         		render.color = color2;
 	    	}
 	    	
 	    	// Alpha changes by one per second; a full fade therefore takes about one second.
 	    	if(faded && blend > 0) {
-	    		float ca = GetComponent<Image>().color.a - fadeSpeed * Time.deltaTime;
+	    		float alphaDown = GetComponent<Image>().color.a - fadeSpeed * Time.deltaTime;
 	    		Color clrBack = GetComponent<Image>().color;
-				clrBack.a = ca;
+				clrBack.a = alphaDown;
 				GetComponent<Image>().color = clrBack;
 			}
 			
 			if(!faded && blend < 1) {
-	    		float cb = GetComponent<Image>().color.a + fadeSpeed * Time.deltaTime;
+	    		float alphaUp = GetComponent<Image>().color.a + fadeSpeed * Time.deltaTime;
 	    		Color clrBack2 = GetComponent<Image>().color;
-				clrBack2.a = cb;
+				clrBack2.a = alphaUp;
 				GetComponent<Image>().color = clrBack2;
 			}
     	}
@@ -65,8 +64,7 @@ public class faderScript : MonoBehaviour {
     public void dim() {
     	GetComponent<Image>().enabled = true;
     	Color clrBack = GetComponent<Image>().color;
-		float al = 0.4f;
-		clrBack.a = al;
+		clrBack.a = 0.4f;
 		GetComponent<Image>().color = clrBack;
     	faded = true;
     	isDimmed = true;

@@ -217,9 +217,9 @@ public class menuScript : MonoBehaviour {
 		if(pressed && faderSc.blend == 1) Application.LoadLevel("smash");
 		
 
-		float d1 = logoY + Mathf.Sin(Time.time*6)*12;
+		float logoPosY = logoY + Mathf.Sin(Time.time*6)*12;
 		Vector3 pos = logoText.GetComponent<RectTransform>().localPosition;
-		pos.y = d1;
+		pos.y = logoPosY;
 		logoText.GetComponent<RectTransform>().localPosition = pos;
 
 		// This runs only while help is open, and showHelp flips helpOpen, so a click closes the

@@ -37,9 +37,8 @@ public class smashAnim : MonoBehaviour {
 		if(sp == 1 ) speed = (int)(Screen.width *0.5f);
 		animating = true;
 		this.gameObject.GetComponent<UnityEngine.UI.Image>().enabled = true;
-		int pos = max;
 		Vector3 lp = this.gameObject.GetComponent<RectTransform>().localPosition;
-		lp.x = pos;
+		lp.x = max;
 		this.gameObject.GetComponent<RectTransform>().localPosition = lp;
 	}
 	
