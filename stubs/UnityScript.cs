@@ -1,5 +1,4 @@
-// Stand-in for the UnityScript and Boo runtimes that Unity ships: UnityScript.Lang's Array and parseInt,
-// and one placeholder type that keeps `using Boo.Lang;` compiling (Boo.Lang is not served by NuGet).
+// Stand-in for the UnityScript runtime that Unity ships: UnityScript.Lang's Array and parseInt.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang {
@@ -21,8 +20,4 @@ public static class UnityBuiltins {
 		return negative ? -n : n;
 	}
 }
-}
-
-namespace Boo.Lang {
-public static class Builtins {}
 }
